@@ -1,0 +1,151 @@
+namespace Valratra.Meldavo.CRM.Compliance.Resources {
+    /// <summary>
+    ///   Strongly-typed and parameterized string resources, useful for globalization.
+    /// </summary>
+    // StronglyTypedResourceBuilder created this class using the Microsoft.VisualStudio.Strong_Typing.StronglyTypedResourceBuilder
+    // framework (version 17.0.0.0).  To add or remove a member, edit your .ResX file then rerun StronglyTypedResourceBuilder
+    // (with the /str option) or rebuild your VS project.
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    public class Detail {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal Detail() {
+        }
+        
+        /// <summary>
+        ///   Returns the cached ResourceManager instance used by this class.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Valratra.Meldavo.CRM.Compliance.Resources.Detail", typeof(Detail).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        /// <summary>
+        ///   Overrides the current thread's CurrentUICulture property for all
+        ///   resource lookups using this strongly typed resource class.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        public static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        public static string AgencyChangeButton {
+            get {
+                return ResourceManager.GetString("AgencyChangeButton", resourceCulture);
+            }
+        }
+        
+        public static string AgentAwardsTitle {
+            get {
+                return ResourceManager.GetString("AgentAwardsTitle", resourceCulture);
+            }
+        }
+        
+        public static string AgentIncidentsTitle {
+            get {
+                return ResourceManager.GetString("AgentIncidentsTitle", resourceCulture);
+            }
+        }
+        
+        public static string AgentTitle {
+            get {
+                return ResourceManager.GetString("AgentTitle", resourceCulture);
+            }
+        }
+        
+        public static string AgentTrainingTitle {
+            get {
+                return ResourceManager.GetString("AgentTrainingTitle", resourceCulture);
+            }
+        }
+        
+        public static string BackButton {
+            get {
+                return ResourceManager.GetString("BackButton", resourceCulture);
+            }
+        }
+        
+        public static string PageTitle {
+            get {
+                return ResourceManager.GetString("PageTitle", resourceCulture);
+            }
+        }
+        
+        public static string PreviousColleaguesTitle {
+            get {
+                return ResourceManager.GetString("PreviousColleaguesTitle", resourceCulture);
+            }
+        }
+        
+        public static string ProductionLastYearTitle {
+            get {
+                return ResourceManager.GetString("ProductionLastYearTitle", resourceCulture);
+            }
+        }
+        
+        public static string RankingAgentProductionTitle {
+            get {
+                return ResourceManager.GetString("RankingAgentProductionTitle", resourceCulture);
+            }
+        }
+        
+        public static string RankingPenaltyTitle {
+            get {
+                return ResourceManager.GetString("RankingPenaltyTitle", resourceCulture);
+            }
+        }
+        
+        public static string RecordNotFound {
+            get {
+                return ResourceManager.GetString("RecordNotFound", resourceCulture);
+            }
+        }
+        
+        public static string TargetAgencyLabel {
+            get {
+                return ResourceManager.GetString("TargetAgencyLabel", resourceCulture);
+            }
+        }
+        
+        public static string ToastErrorDescription {
+            get {
+                return ResourceManager.GetString("ToastErrorDescription", resourceCulture);
+            }
+        }
+        
+        public static string ToastErrorTitle {
+            get {
+                return ResourceManager.GetString("ToastErrorTitle", resourceCulture);
+            }
+        }
+        
+        public static string TransferButton {
+            get {
+                return ResourceManager.GetString("TransferButton", resourceCulture);
+            }
+        }
+        
+        public static string UserAgencyChangeTitle {
+            get {
+                return ResourceManager.GetString("UserAgencyChangeTitle", resourceCulture);
+            }
+        }
+    }
+}
