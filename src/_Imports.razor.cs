@@ -1,12 +1,8 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using Valratra.Meldavo.SharedModel.Services.Compliance.V1;
-using Valratra.Meldavo.CRM.Shared.Services;
-using Valratra.Meldavo.SharedModel.Models.Compliance;
 using Blazored.Toast.Services;
 using System.ComponentModel.DataAnnotations;
-using Syncfusion.Blazor.Kanban;
-using Syncfusion.Blazor.Spreadsheet;
 using Valratra.Meldavo.SharedModel;
 using Valratra.Meldavo.CRM.Shared.Components;
 using Valratra.Meldavo.CRM.Compliance.Resources;

@@ -12,7 +12,6 @@ using System.Threading.Tasks;
 using System.Linq;
 using System;
 using System.Collections.Generic;
-using Valratra.Meldavo.SharedModel.Models.Compliance;
 using Valratra.Meldavo.SharedModel.Operations.Compliance;
 
 namespace Valratra.Meldavo.CRM.Compliance.View
