@@ -5,8 +5,6 @@ using Blazored.Toast;
 using Blazored.Toast.Services;
 using Bunit;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.RenderTree;
-using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.DependencyInjection;
 using Stubs;
 using Valratra.Meldavo.SharedModel.Models.AgentAwards;
@@ -24,7 +22,9 @@ namespace Tests
     /// </summary>
     public sealed class ComplianceHost : BunitContext
     {
-        public List<(ToastLevel Level, string Text)> Toasts { get; } = new List<(ToastLevel, string)>();
+        private readonly List<(ToastLevel Level, RenderFragment Message)> shown = new List<(ToastLevel, RenderFragment)>();
+
+        public List<(ToastLevel Level, string Text)> Toasts => shown.Select(t => (t.Level, Render(t.Message).Nodes.Single().TextContent)).ToList();
 
         public ComplianceHost(IComplianceService complianceService = null)
         {
@@ -33,15 +33,7 @@ namespace Tests
             Services.AddBlazoredToast();
             Services.AddSingleton(complianceService ?? new ComplianceServiceStub(data));
             Services.AddSingleton<IAgencyService>(new AgencyServiceStub(data));
-            Services.GetRequiredService<IToastService>().OnShow += (level, message, _) => Toasts.Add((level, Text(message)));
-        }
-
-        private static string Text(RenderFragment message)
-        {
-            var builder = new RenderTreeBuilder();
-            message(builder);
-            var frames = builder.GetFrames();
-            return string.Concat(frames.Array.Take(frames.Count).Where(f => f.FrameType == RenderTreeFrameType.Text).Select(f => f.TextContent));
+            Services.GetRequiredService<IToastService>().OnShow += (level, message, _) => shown.Add((level, message));
         }
 
         /// <summary>

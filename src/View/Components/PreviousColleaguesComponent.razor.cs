@@ -21,7 +21,7 @@ namespace Valratra.Meldavo.CRM.Compliance.View.Components
     /// </summary>
     public class PreviousColleaguesComponent : ComponentBase
     {
-        [Inject] IStringLocalizer<Detail> Loc { get; set; }
+        [Inject] IStringLocalizer<Resources.Detail> Loc { get; set; }
         [Inject] IComplianceService Service { get; set; }
         [Inject] IAgencyService AgencyService { get; set; }
         [Inject] IToastService toastService { get; set; }

@@ -19,7 +19,7 @@ namespace Valratra.Meldavo.CRM.Compliance.View.Components
     /// </summary>
     public class ProductionLastYearComponent : ComponentBase
     {
-        [Inject] IStringLocalizer<Detail> Loc { get; set; }
+        [Inject] IStringLocalizer<Resources.Detail> Loc { get; set; }
         [Inject] IComplianceService Service { get; set; }
         [Inject] IToastService toastService { get; set; }
         private bool Loading { get; set; }

@@ -22,7 +22,7 @@ namespace Valratra.Meldavo.CRM.Compliance.View.Components
     public class UserAgencyChangeComponent : ComponentBase
     {
         [Inject]
-        private IStringLocalizer<Detail> Loc { get; set; }
+        private IStringLocalizer<Resources.Detail> Loc { get; set; }
 
         [Inject]
         private IComplianceService Service { get; set; }
