@@ -51,31 +51,31 @@ namespace Valratra.Meldavo.CRM.Compliance.Resources {
                 return ResourceManager.GetString("DocumentNumberLabel", resourceCulture);
             }
         }
-
+        
         public static string FilterAgencyLabel {
             get {
                 return ResourceManager.GetString("FilterAgencyLabel", resourceCulture);
             }
         }
-
+        
         public static string PageTitle {
             get {
                 return ResourceManager.GetString("PageTitle", resourceCulture);
             }
         }
-
+        
         public static string SearchButton {
             get {
                 return ResourceManager.GetString("SearchButton", resourceCulture);
             }
         }
-
+        
         public static string TaxNumberLabel {
             get {
                 return ResourceManager.GetString("TaxNumberLabel", resourceCulture);
             }
         }
-
+        
         public static string ToastErrorTitle {
             get {
                 return ResourceManager.GetString("ToastErrorTitle", resourceCulture);

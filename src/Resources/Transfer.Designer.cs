@@ -46,36 +46,42 @@ namespace Valratra.Meldavo.CRM.Compliance.Resources {
             }
         }
         
+        public static string BackButton {
+            get {
+                return ResourceManager.GetString("BackButton", resourceCulture);
+            }
+        }
+        
         public static string PageTitle {
             get {
                 return ResourceManager.GetString("PageTitle", resourceCulture);
             }
         }
-
+        
         public static string RecordNotFound {
             get {
                 return ResourceManager.GetString("RecordNotFound", resourceCulture);
             }
         }
-
+        
         public static string SearchAgencyName {
             get {
                 return ResourceManager.GetString("SearchAgencyName", resourceCulture);
             }
         }
-
+        
         public static string ToastErrorDescription {
             get {
                 return ResourceManager.GetString("ToastErrorDescription", resourceCulture);
             }
         }
-
+        
         public static string ToastErrorTitle {
             get {
                 return ResourceManager.GetString("ToastErrorTitle", resourceCulture);
             }
         }
-
+        
         public static string VerifyButton {
             get {
                 return ResourceManager.GetString("VerifyButton", resourceCulture);
