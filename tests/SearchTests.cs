@@ -22,7 +22,7 @@ namespace Tests
 
             cut.WaitForAssertion(() => Assert.Contains("Detalhe do agente", cut.Markup));
             Assert.Contains("Reclamação de cliente", cut.Markup);
-            Assert.Contains(" - FRS<", cut.Markup);
+            Assert.Contains("Agência de destino - FRS", cut.Markup);
         }
 
         [Fact]
