@@ -40,11 +40,10 @@ namespace Valratra.Meldavo.CRM.Compliance.View.Components
 
             try
             {
-                var q = new SearchRequest()
+                var response = await this.Service.AgentAwardsSearch(new SearchRequest()
                 {
                     TaxNumber = TaxNumber,
-                };
-                var response = await this.Service.AgentAwardsSearch(q);
+                });
                 if (response != null)
                 {
                     if (response.IsSuccess == true)

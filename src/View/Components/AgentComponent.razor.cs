@@ -42,11 +42,10 @@ namespace Valratra.Meldavo.CRM.Compliance.View.Components
 
             try
             {
-                var q = new SearchRequest()
+                var response = await this.Service.AgentSearch(new SearchRequest()
                 {
                     TaxNumber = TaxNumber,
-                };
-                var response = await this.Service.AgentSearch(q);
+                });
                 if (response != null)
                 {
                     if (response.IsSuccess == true)
