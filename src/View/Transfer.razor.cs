@@ -67,11 +67,10 @@ namespace Valratra.Meldavo.CRM.Compliance.View
             {
                 try
                 {
-                    var q = new SearchRequest()
+                    var response = await ComplianceService.AgentSearch(new SearchRequest()
                     {
                         TaxNumber = TaxNumber,
-                    };
-                    var response = await ComplianceService.AgentSearch(q);
+                    });
                     if (response != null)
                     {
                         if (response.IsSuccess == true)
@@ -82,12 +81,11 @@ namespace Valratra.Meldavo.CRM.Compliance.View
                         }
                         else
                         {
-                            var erroMsg = string.Join(" ", response.Errors.ToArray());
-                            toastService.ShowError(erroMsg, Loc["ToastErrorTitle"]);
+                            toastService.ShowError(string.Join(" ", response.Errors.ToArray()), Loc["ToastErrorTitle"]);
                         }
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     toastService.ShowError(Loc["ToastErrorDescription"], Loc["ToastErrorTitle"]);
                 }
@@ -103,11 +101,9 @@ namespace Valratra.Meldavo.CRM.Compliance.View
             // A null searchText makes Contains throw, and a null Name on any item throws too;
             // matching is case-insensitive via lowercasing both sides, e.g. "lis" matches "Lisboa
             // Centro".
-            List<AgencyListItem> result = CollectionOfAgencies
+            return await Task.FromResult(CollectionOfAgencies
                 .Where(x => x.Name.ToLower().Contains(searchText?.ToLower()))
-                .ToList();
-
-            return await Task.FromResult(result);
+                .ToList());
         }
 
         public async Task OnAgencyChanged(AgencyListItem agencyItem)
@@ -135,18 +131,16 @@ namespace Valratra.Meldavo.CRM.Compliance.View
                 {
                     if (response.IsSuccess)
                     {
-                        var message = response.Value;
                         // On success the service's message is shown as-is, with an empty title.
-                        toastService.ShowSuccess(message, "");
+                        toastService.ShowSuccess(response.Value, "");
                     }
                     else
                     {
-                        var erroMsg = string.Join(" ", response.Errors.ToArray());
-                        toastService.ShowError(erroMsg, Loc["ToastErrorTitle"]);
+                        toastService.ShowError(string.Join(" ", response.Errors.ToArray()), Loc["ToastErrorTitle"]);
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 toastService.ShowError(Loc["ToastErrorDescription"], Loc["ToastErrorTitle"]);
             }
