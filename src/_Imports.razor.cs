@@ -17,7 +17,7 @@ namespace Valratra.Meldavo.CRM.Compliance
     /// </summary>
     public class _Imports : ComponentBase
     {
-        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+        protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
         {
         }
     }
